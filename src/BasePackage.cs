@@ -35,6 +35,7 @@ public abstract class BasePackage {
     }
 
     public void writeString(string val) {
+        writer.Write(val);
     }
 
     public void writeFloat(float val) {

@@ -10,7 +10,7 @@ public class SoundSampler : MonoBehaviour {
 	float pitch = 1.0f;
 	// Use this for initialization
 	void Start () {
-	
+		StartCoroutine (PlayNotes ());
 	}
 	
 	// Update is called once per frame

@@ -101,9 +101,8 @@ namespace UnityEngine {
     /// <summary>Looks on this object first, then down through its children.</summary>
     public T GetComponentInChildren<T>() {
       T found = GetComponent<T>();
-      foreach (Transform child in transform.children) {
-        if (found != null) break;
-        found = child.GetComponentInChildren<T>();
+      for (int i = 0; found == null && i < transform.children.Count; i++) {
+        found = transform.children[i].GetComponentInChildren<T>();
       }
       return found;
     }

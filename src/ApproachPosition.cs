@@ -12,7 +12,7 @@ public class ApproachPosition : MonoBehaviour {
 	/// </summary>
 	void Start () {
     startPos = this.transform.position;
-    transform.position = startPos + offset;
+    transform.position = this.transform.position + (Vector3)offset;
 	}
   /// <summary>
   /// Starts from Update, not Start, so the animation begins only after the first frame.

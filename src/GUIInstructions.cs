@@ -68,6 +68,7 @@ public class GUIInstructions : MonoBehaviour {
   }
   void QuitLevel() {
     iTween.Stop();
+    Time.timeScale = 1.0f;
     Application.LoadLevel("Home");
   }
   /// <summary>

@@ -432,7 +432,7 @@ public class Player : MonoBehaviour {
 	}
 
 	void OnLevelWasLoaded (int level) {
-		System.DateTime epochStart = new System.DateTime();
+		System.DateTime epochStart = System.DateTime.UtcNow;
 		System.DateTime origin = new System.DateTime (1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
 		long timestamp = System.Convert.ToInt64((epochStart - origin).TotalSeconds);
 

@@ -116,13 +116,13 @@ public class GUIInstructions : MonoBehaviour {
     // starts at the bottom.
     float dist = Mathf.Sqrt(Mathf.Pow(pos.x-Screen.width, 2) + Mathf.Pow(pos.y-Screen.height, 2));
     // On a controller, button A alone toggles pause, because it also sets mouseClick above.
-    bool apauseAction = ((dist < pauseButtonBoundary) && mouseClick) || OuyaExampleCommon.GetButtonDown(OuyaSDK.KeyEnum.BUTTON_A, OuyaExampleCommon.Player);
+    bool pauseAction = ((dist < pauseButtonBoundary) && mouseClick) || OuyaExampleCommon.GetButtonDown(OuyaSDK.KeyEnum.BUTTON_A, OuyaExampleCommon.Player);
     if (dfApp == null) {
       dfApp = FindObjectOfType(typeof(DFApp)) as DFApp;
     }
     // Uses real time, because timeScale is 0 while paused; the half-second gap stops one press
     // from toggling twice.
-    if (apauseAction && nextCanPause < Time.realtimeSinceStartup) {
+    if (pauseAction && nextCanPause < Time.realtimeSinceStartup) {
       nextCanPause = Time.realtimeSinceStartup + 0.5f;
       paused = !paused;
       if (paused) {

@@ -432,9 +432,9 @@ public class Player : MonoBehaviour {
 	}
 
 	void OnLevelWasLoaded (int level) {
-		System.DateTime epochStart = System.DateTime.UtcNow;
+		System.DateTime now = System.DateTime.UtcNow;
 		System.DateTime origin = new System.DateTime (1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-		long timestamp = System.Convert.ToInt64((epochStart - origin).TotalSeconds);
+		long timestamp = System.Convert.ToInt64((now - origin).TotalSeconds);
 
 		Debug.Log (timestamp);
 

@@ -74,12 +74,10 @@ public class Camera2D : MonoBehaviour {
 	
 
 	public void ReverseParallaxPositions(){
-		float j = 0;
 		foreach (GameObject g in parallaxLayers){
 			Vector3 pos = startParralaxPos;
 			pos.z = g.transform.position.z;			
 			g.transform.position = pos;
-			j -= 0.2f;
 		}
 	}
 	

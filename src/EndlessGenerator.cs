@@ -37,9 +37,8 @@ public class EndlessGenerator : MonoBehaviour {
 
     // Random.Range with int arguments excludes the max, so idx lies in 0..Length-1; an empty
     // backgroundSprites array throws here.
-    var idx = Mathf.FloorToInt(Random.Range(0, backgroundSprites.Length));
-    var s = backgroundSprites[idx];
-    backgroundSprite.sprite = s;
+    var idx = Random.Range(0, backgroundSprites.Length);
+    backgroundSprite.sprite = backgroundSprites[idx];
   }
 
   void Update() {
@@ -71,7 +70,7 @@ public class EndlessGenerator : MonoBehaviour {
   /// </summary>
   IEnumerator SpawnObjects(GameObject[] objects, Dictionary<string, float> offsets, GameObject parentObject, float delay) {
     yield return new WaitForSeconds(delay);
-    var objectIndex = Mathf.FloorToInt(Random.Range(0, objects.Length));
+    var objectIndex = Random.Range(0, objects.Length);
     float maxSpawnDistance = minSpawnDistance * 2;
     Vector3 pos = Vector3.zero;
     pos.y = Random.Range(-1.6f, 3.5f);
@@ -108,7 +107,7 @@ public class EndlessGenerator : MonoBehaviour {
     yield return new WaitForSeconds(2.0f);
     var numClouds = Random.Range(1, 3);
     for (var i = 0; i < numClouds; i++) {
-      var objectIndex = Mathf.FloorToInt(Random.Range(0, clouds.Length));
+      var objectIndex = Random.Range(0, clouds.Length);
       float maxSpawnDistance = minSpawnDistance * 2;
       Vector3 pos = Vector3.zero;
       pos.y = Random.Range(-1.6f, 3.5f);

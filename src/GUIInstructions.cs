@@ -32,7 +32,7 @@ public class GUIInstructions : MonoBehaviour {
     }
     var go = GameObject.Find("Music");
     if (go != null) {
-      musicAudioSource = GameObject.Find("Music").audio;
+      musicAudioSource = go.audio;
     }
     dfApp = FindObjectOfType(typeof(DFApp)) as DFApp;
 	}

@@ -108,8 +108,7 @@ public class Player : MonoBehaviour {
 
 	bool isPressing() {
 		bool isOuyaButtonDown = OuyaExampleCommon.GetButton( OuyaSDK.KeyEnum.BUTTON_O, OuyaExampleCommon.Player );
-		bool result =  Input.GetButton ("Fire1") || Input.GetButton("Jump") || Input.touchCount > 0 || isOuyaButtonDown;
-		return result;
+		return Input.GetButton ("Fire1") || Input.GetButton("Jump") || Input.touchCount > 0 || isOuyaButtonDown;
 	}
 	bool hasCloudKey = false; // caching
 	float nextCanControl = 0f;
@@ -385,10 +384,9 @@ public class Player : MonoBehaviour {
 				jetpackParticleSystem.enableEmission = true;
 			}
 
-			float rotation = 0f;
 			// Atan returns radians in (-π/2, π/2). Using 4× that as degrees limits the tilt to
 			// about ±6.3°. 0/0 gives NaN when the player is stopped.
-			rotation = 4 * Mathf.Atan (rigidbody2D.velocity.y / rigidbody2D.velocity.x);
+			float rotation = 4 * Mathf.Atan (rigidbody2D.velocity.y / rigidbody2D.velocity.x);
 			if (float.IsNaN(rotation)) {
 				rotation = 0;
 			}

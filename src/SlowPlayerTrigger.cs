@@ -10,7 +10,6 @@ public class SlowPlayerTrigger : MonoBehaviour {
 			wasCollected = true;
 			// Keeps the direction and sets the speed to 1. It works only once.
 			c.rigidbody2D.velocity = c.rigidbody2D.velocity.normalized;
-			wasCollected = true;
 		}
 	}
 }

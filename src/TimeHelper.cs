@@ -5,7 +5,6 @@ public class TimeHelper {
 		System.DateTime now = System.DateTime.UtcNow;
 		System.DateTime origin = new System.DateTime (1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
 		// Seconds since the Unix epoch in UTC, rounded to a whole number by ToInt64.
-		long timestamp = System.Convert.ToInt64((now - origin).TotalSeconds);
-		return timestamp;
+		return System.Convert.ToInt64((now - origin).TotalSeconds);
 	}
 }

@@ -69,7 +69,6 @@ namespace UnityEngine {
     public static float Round(float f) { return (float)Math.Round(f); }
     public static float Min(float a, float b) { return Math.Min(a, b); }
     public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-    public static int FloorToInt(float f) { return (int)Math.Floor(f); }
   }
 
   public static class Random {

@@ -76,7 +76,8 @@ public class StoryTests : GameTest {
     Run("click 512 576");
     Assert.Equal(1f, Time.timeScale);
     Run("background", "click 512 194");
-    Assert.True(Application.loadedLevelName == "Home" && Time.timeScale == 1);
+    Assert.Equal("Home", Application.loadedLevelName);
+    Assert.Equal(1f, Time.timeScale);
   }
 
   [Fact]
